@@ -5,6 +5,16 @@ namespace Privevex.NOAHlink.Interop.HI_I2C2
     using System.Runtime.InteropServices;
 
     /// <summary>
+  /// CoClass interface for I2C2Class: new I2C2() creates an I2C2Class.
+  /// </summary>
+  [ComImport,
+  Guid("34028FC2-DC32-4C30-B018-7374EFECA0F1"),
+  CoClass(typeof(I2C2Class))]
+  public interface I2C2 : II2C2, _II2C2Events_Event
+  {
+  }
+
+    /// <summary>
   /// CoClass for II2C2.
   /// </summary>
   [ComImport,
@@ -14,6 +24,16 @@ namespace Privevex.NOAHlink.Interop.HI_I2C2
   ComSourceInterfaces(typeof(_II2C2Events))]
   public class I2C2Class : II2C2, I2C2, _II2C2Events_Event
   {
+    public virtual extern event _II2C2Events_OnSysErrorEventHandler OnSysError;
+
+    public virtual extern event _II2C2Events_OnBatteryStatusEventHandler OnBatteryStatus;
+
+    public virtual extern event _II2C2Events_OnPowerOffEventHandler OnPowerOff;
+
+    public virtual extern event _II2C2Events_OnUserEventEventHandler OnUserEvent;
+
+    public virtual extern event _II2C2Events_OnChannelErrorEventHandler OnChannelError;
+
     [MethodImpl(MethodImplOptions.InternalCall)]
     [DispId(1)]
     public virtual extern void Login([In]

@@ -222,22 +222,17 @@ namespace Privevex.NOAHlink.Interop.HI_I2C2
         void OnChannelError([In()] int hr, [In()] [MarshalAs(UnmanagedType.BStr)] string Message);
     }
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _II2C2Events_OnSysErrorEventHandler([In()] NOAHlinkEvents NOAHlinkEvent, [In()] int Location, [In()] [MarshalAs(UnmanagedType.BStr)] string EventString);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _II2C2Events_OnBatteryStatusEventHandler([In()] int BatteryLow, [In()] int ReminderMinutes, [In()] int ShowMessageBox, [In()] [MarshalAs(UnmanagedType.BStr)] string Message);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _II2C2Events_OnPowerOffEventHandler([In()] PowerOffSource Source);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _II2C2Events_OnUserEventEventHandler([In()] byte SenderTask, [In()] int Param1, [In()] int Param2, [In()] int Param3, [In()] int Param4);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _II2C2Events_OnChannelErrorEventHandler([In()] int hr, [In()] [MarshalAs(UnmanagedType.BStr)] string Message);
 }
