@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using Privevex.NOAHlink.Interop.HI_I2C2;
 using Privevex.NOAHlink.Stubs;
@@ -41,6 +44,14 @@ public class LinkTests
         Receive(handle, register, count);
         link.GetInputBuffer(handle, out byte[] data);
         return data;
+    }
+
+    [Fact]
+    public void NewI2C2CreatesTheComClass()
+    {
+        Assert.Equal(typeof(I2C2Class), typeof(I2C2).GetCustomAttribute<CoClassAttribute>().CoClass);
+        Assert.Equal(new Guid("6B7A8712-ABC9-4935-9FFD-85B8F16C0E06"), typeof(I2C2Class).GUID);
+        if (!OperatingSystem.IsWindows()) Assert.Throws<PlatformNotSupportedException>(() => new I2C2());
     }
 
     [Fact]
@@ -94,5 +105,104 @@ public class LinkTests
         link.OnPowerOff -= source => got.Add("never added");
         RaiseAll();
         Assert.Equal(new[] { "other User 7" }, got);
+    }
+
+    [Fact]
+    public void InstrumentAnswersOnlyWithBatteryVoltageOn()
+    {
+        byte handle = PoweredInstrument();
+        link.EnableBattVoltage(handle, 0);
+        Assert.Throws<COMException>(() => Send(handle, 0x10, 1));
+        link.EnableBattVoltage(handle, 1);
+        Send(handle, 0x10, 1);
+    }
+
+    [Fact]
+    public void DataLinesDrivenWhileIOIsOnReadBack()
+    {
+        byte handle = Login();
+        link.EnableIO(handle, 1);
+        link.SetOutputDataLines(handle, PIN.PIN3, LEVEL.HIGH_LEVEL);
+        link.SetIOSpecification(handle, IOState.Pin4HighLevel, LevelSelect.OutputVoltage, Pull.HighImpedance);
+        link.SetIOSpecification(handle, IOState.Pin3DataInput, LevelSelect.OutputVoltage, Pull.HighImpedance);
+        link.EnableIO(handle, 0);
+        link.SetOutputDataLines(handle, PIN.PIN4, LEVEL.LOW_LEVEL);
+        link.GetInputDataLines(handle, out byte pin3, out byte pin4);
+        Assert.Equal((1, 1), (pin3, pin4));
+    }
+
+    [Fact]
+    public void MultiCommandsActOnlyWhenRun()
+    {
+        byte handle = PoweredInstrument();
+        link.BeginMultiCmd(1);
+        Send(handle, 0x20, 5, 6);
+        Receive(handle, 0x20, 2);
+        link.GetInputBuffer(handle, out byte[] before);
+        Assert.Empty(before);
+        link.EndMultiCmd(handle, 1, out byte[] atOnce);
+        link.ExecuteMultiCmd(handle, 1, out byte[] again);
+        Assert.Equal(new byte[] { 5, 6 }, atOnce);
+        Assert.Equal(atOnce, again);
+
+        link.BeginMultiCmd(2);
+        link.SendDataPointer(handle, 0, 24, 100);
+        Receive(handle, 0x30, 2);
+        link.EndMultiCmd(handle, 0, out _);
+        byte[] download = { 0x30, 9, 10 };
+        link.DownloadAndExecuteMultiCmd(handle, 2, 100, download.Length, ref download, out byte[] reply);
+        Assert.Equal(new byte[] { 9, 10 }, reply);
+        Assert.Throws<COMException>(() => link.ExecuteMultiCmd(handle, 3, out _));
+    }
+
+    [Fact]
+    public void MemoryIsAllocatedDownloadedAndSent()
+    {
+        byte handle = PoweredInstrument();
+        link.GetFreeMem(out _, out _, out _, out _, out int freeBefore, out _, out _);
+        int first = link.AllocateMemory(handle, MemoryType.X_MEMORY, 0, 0, 100);
+        int second = link.AllocateMemory(handle, MemoryType.X_MEMORY, 0, 0, 50);
+        link.GetFreeMem(out _, out _, out _, out _, out int freeAfter, out _, out _);
+        Assert.NotEqual(first, second);
+        Assert.Equal(freeBefore - 150, freeAfter);
+
+        byte[] data = { 0x40, 1, 2 };
+        link.DownloadMemory(handle, MemoryType.X_MEMORY, second, ref data);
+        link.SendDataPointer(handle, 0, 24, second);
+        Assert.Equal(new byte[] { 1, 2 }, Read(handle, 0x40, 2));
+        Assert.Throws<COMException>(() => link.AllocateMemory(handle, MemoryType.X_MEMORY, 0, 0, freeAfter + 1));
+    }
+
+    [Fact]
+    public void PlayerDecodesItsBufferOnlyWhileRunning()
+    {
+        byte handle = Login();
+        void Play(PLAYER_STATE state) => link.SetPlayerProperties(handle, 50, PLAYER_INPUT.PLAYER_INPUT_MPEG,
+            PLAYER_OUTPUT.PLAYER_OUTPUT_ANALOG, 50, PLAYER_INPUT.PLAYER_INPUT_MPEG, PLAYER_OUTPUT.PLAYER_OUTPUT_ANALOG, state, 0);
+        byte[] package = new byte[100];
+        Play(PLAYER_STATE.PLAYER_STATE_PAUSE);
+        link.SendPlayerPackage(handle, ref package, out _, out int free, out int decoded);
+        Assert.Equal((4096 - 100, 0), (free, decoded));
+        Play(PLAYER_STATE.PLAYER_STATE_RUN);
+        link.SendPlayerPackage(handle, ref package, out PLAYER_STATE state, out free, out decoded);
+        Assert.Equal((PLAYER_STATE.PLAYER_STATE_RUN, 4096, 200), (state, free, decoded));
+    }
+
+    [Fact]
+    public void UtilitiesReportErrorsLogAndWait()
+    {
+        var failure = Assert.Throws<COMException>(() => link.Logout(1));
+        Assert.Equal(link.GetErrorString(failure.HResult), failure.Message);
+
+        var log = new StringWriter();
+        TextWriter standardError = Console.Error;
+        Console.SetError(log);
+        try { link.WriteToLog("fitting started"); }
+        finally { Console.SetError(standardError); }
+        Assert.Equal("fitting started" + Environment.NewLine, log.ToString());
+
+        var clock = Stopwatch.StartNew();
+        link.Delay(50);
+        Assert.True(clock.ElapsedMilliseconds >= 45);
     }
 }
