@@ -234,16 +234,21 @@ public class NOAHlinkStandIn : I2C2, IConnectionPointContainer, IConnectionPoint
         Write(MemType, Address, psaData, psaData.Length);
     }
 
-    private void Write(MemoryType type, int address, byte[] data, int count)
+    private void InMemory(int address, int count)
     {
         if (address < 0 || address + count > MemoryWords) Fail(E_BAD_ADDRESS);
+    }
+
+    private void Write(MemoryType type, int address, byte[] data, int count)
+    {
+        InMemory(address, count);
         Array.Copy(data, 0, memory[(int)type], address, count);
     }
 
     public void SendDataPointer(byte hNOAHlink, byte EventID, int NoOfBits, int XMemPointer)
     {
         if (Record(() => SendDataPointer(hNOAHlink, EventID, NoOfBits, XMemPointer))) return;
-        if (XMemPointer < 0 || XMemPointer + NoOfBits / 8 > MemoryWords) Fail(E_BAD_ADDRESS);
+        InMemory(XMemPointer, NoOfBits / 8);
         byte[] data = memory[(int)MemoryType.X_MEMORY][XMemPointer..(XMemPointer + NoOfBits / 8)];
         SendData(hNOAHlink, EventID, NoOfBits, ref data);
     }
