@@ -15,14 +15,14 @@ namespace Privevex.NOAHlink.Interop.HI_I2C2
     public _II2C2Events_OnSysErrorEventHandler m_OnSysErrorDelegate;
     public int m_dwCookie;
 
-    public void OnChannelError(int code, string message)
+    public void OnChannelError(int hr, string message)
     {
-      if (m_OnChannelErrorDelegate != null) m_OnChannelErrorDelegate(code, message);
+      if (m_OnChannelErrorDelegate != null) m_OnChannelErrorDelegate(hr, message);
     }
 
-    public void OnUserEvent(byte eventId, int value1, int value2, int value3, int value4)
+    public void OnUserEvent(byte senderTask, int param1, int param2, int param3, int param4)
     {
-      if (m_OnUserEventDelegate != null) m_OnUserEventDelegate(eventId, value1, value2, value3, value4);
+      if (m_OnUserEventDelegate != null) m_OnUserEventDelegate(senderTask, param1, param2, param3, param4);
     }
 
     public void OnPowerOff(PowerOffSource source)
@@ -30,15 +30,15 @@ namespace Privevex.NOAHlink.Interop.HI_I2C2
       if (m_OnPowerOffDelegate != null) m_OnPowerOffDelegate(source);
     }
 
-    public void OnBatteryStatus(int value1, int value2, int value3, string message)
+    public void OnBatteryStatus(int batteryLow, int reminderMinutes, int showMessageBox, string message)
     {
       if (m_OnBatteryStatusDelegate != null)
-        m_OnBatteryStatusDelegate(value1, value2, value3, message);
+        m_OnBatteryStatusDelegate(batteryLow, reminderMinutes, showMessageBox, message);
     }
 
-    public void OnSysError(NOAHlinkEvents sysEvent, int code, string message)
+    public void OnSysError(NOAHlinkEvents noahlinkEvent, int location, string eventString)
     {
-      if (m_OnSysErrorDelegate != null) m_OnSysErrorDelegate(sysEvent, code, message);
+      if (m_OnSysErrorDelegate != null) m_OnSysErrorDelegate(noahlinkEvent, location, eventString);
     }
 
     internal _II2C2Events_SinkHelper()
