@@ -3,7 +3,7 @@ namespace Privevex.NOAHlink.Interop.HI_I2C2
     using System.Runtime.InteropServices;
 
     /// <summary>
-  /// Discription for _II2C2Events_SinkHelper
+  /// Description for _II2C2Events_SinkHelper
   /// </summary>
   [ClassInterface(ClassInterfaceType.None)]
   public sealed class _II2C2Events_SinkHelper : _II2C2Events
